@@ -103,7 +103,7 @@ namespace Calendar
 				".calendar", FileMode.Create, FileAccess.ReadWrite))
 			using (BinaryWriter writer = new BinaryWriter(file))
 			{
-				writer.Write((ushort)Program.max_file_version);
+				writer.Write(Program.max_file_version);
 				for (ushort counter = 0; counter < Program.number_of_weeks; counter++)
 					for (ushort counter_2 = 0; counter_2 < 7; counter_2++)
 					{
